@@ -499,6 +499,7 @@ namespace GconApp
             {
                 case "jpg": return ".jpg";
                 case "png": return ".png";
+                case "gif": return ".gif";
                 case "bmp": return ".bmp";
                 case "webp": return ".webp";
                 case "mag": return ".mag";
