@@ -532,7 +532,7 @@ namespace GconApp
                     foreach (uint s in sizes)
                     {
                         var clone = images[0].Clone();
-                        clone.Resize(s, s);
+                        clone.Resize(new MagickGeometry(s, s) { IgnoreAspectRatio = true });
                         multi.Add(clone);
                     }
                     multi.Write(outputPath);
@@ -625,7 +625,7 @@ namespace GconApp
                 // WriteCollection.
                 if (settings.IconSize != "マルチ" && int.TryParse(settings.IconSize, out int s))
                 {
-                    image.Resize((uint)s, (uint)s);
+                    image.Resize(new MagickGeometry((uint)s, (uint)s) { IgnoreAspectRatio = true });
                 }
             }
             else
