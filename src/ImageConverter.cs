@@ -318,9 +318,8 @@ namespace GconApp
                         if (settings.Overwrite || !File.Exists(exportPath))
                         {
                             presentation.Slides[i].Export(exportPath, outFormat.ToUpper());
-                            // Only slide 1 sets the result, so a skipped first slide leaves the
-                            // result empty even when later slides are written.
-                            if (i == 1) returnedPath = exportPath;
+                            // The first slide written sets the result.
+                            if (returnedPath == "") returnedPath = exportPath;
                         }
                     }
                 }
@@ -438,7 +437,7 @@ namespace GconApp
                             if (settings.Overwrite || !File.Exists(exportPath))
                             {
                                 collection[i].Write(exportPath);
-                                if (i == 0) returnedPath = exportPath;
+                                if (returnedPath == "") returnedPath = exportPath;
                             }
                         }
                     }
