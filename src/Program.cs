@@ -16,7 +16,6 @@ namespace GconApp
         [STAThread]
         public static void Main(string[] args)
         {
-            LoadNativeLibraries();
             var options = CommandLineOptions.Parse(args);
             if (string.IsNullOrEmpty(options.SourcePath))
             {
@@ -24,6 +23,7 @@ namespace GconApp
                 return;
             }
 
+            LoadNativeLibraries();
             // /dir: applies to this run only; nothing is saved.
             var settings = AppSettings.Load();
             if (options.OutDir != null)

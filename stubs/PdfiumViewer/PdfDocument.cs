@@ -13,7 +13,6 @@ namespace PdfiumViewer
     [Flags]
     public enum PdfRenderFlags
     {
-        None = 0,
         Annotations = 0x01 // FPDF_ANNOT
     }
 
