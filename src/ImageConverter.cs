@@ -537,7 +537,7 @@ namespace GconApp
                     multi.Write(outputPath);
                 }
             }
-            else if (ext == "pdf" || ext == "ico" || (ext == "gif" && settings.AnimeGif) || (ext == "webp" && settings.AnimeGif) || (ext == "png" && settings.AnimeGif))
+            else if (ext == "pdf" || ext == "ico" || ext == "tif" || (ext == "gif" && settings.AnimeGif) || (ext == "webp" && settings.AnimeGif) || (ext == "png" && settings.AnimeGif))
             {
                 if (ext == "pdf")
                 {
@@ -567,6 +567,12 @@ namespace GconApp
             else
             {
                 images[0].Write(outputPath);
+                // With MultiPdf the further pages go beside the first as _02, _03 and so on.
+                for (int i = 1; settings.MultiPdf && i < images.Count; i++)
+                {
+                    string pagePath = Path.Combine(Path.GetDirectoryName(outputPath), $"{Path.GetFileNameWithoutExtension(outputPath)}_{i + 1:D2}{Path.GetExtension(outputPath)}");
+                    if (settings.Overwrite || !File.Exists(pagePath)) images[i].Write(pagePath);
+                }
             }
         }
 

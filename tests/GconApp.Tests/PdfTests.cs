@@ -33,7 +33,7 @@ namespace GconApp.Tests
         }
 
         [Fact]
-        public void MultiPdfReadsEveryPageButAiOnlyTheFirst()
+        public void MultiPdfWritesEveryPageButAiOnlyTheFirst()
         {
             using (var temp = new TempFolder())
             {
@@ -43,6 +43,12 @@ namespace GconApp.Tests
                 {
                     Assert.Equal(2, frames.Count);
                 }
+                using (var pages = new MagickImageCollection(ImageConverter.Convert(pdf, "tif", settings)))
+                {
+                    Assert.Equal(2, pages.Count);
+                }
+                Assert.Equal(Path.Combine(temp.Path, "doc.jpg"), ImageConverter.Convert(pdf, "jpg", settings));
+                Assert.True(File.Exists("doc_02.jpg"));
 
                 File.Copy(pdf, "art.ai");
                 using (var frames = new MagickImageCollection(ImageConverter.Convert("art.ai", "webp", settings)))
