@@ -214,13 +214,13 @@ namespace GconApp
                             bool exported = false;
                             try
                             {
-                                presentation.ExportAsFixedFormat(tempPdfPath, 32);
+                                presentation.ExportAsFixedFormat(tempPdfPath, 2);
                                 exported = File.Exists(tempPdfPath);
                             }
                             catch
                             {
-                                // SaveAs with the same format code is the fallback when
-                                // ExportAsFixedFormat throws.
+                                // SaveAs with its PDF format code (32) is the fallback when
+                                // ExportAsFixedFormat (PDF is 2) throws.
                                 try
                                 {
                                     presentation.SaveAs(tempPdfPath, 32);
@@ -317,7 +317,16 @@ namespace GconApp
                         string exportPath = Path.Combine(exportDir, baseName + frameSuffix + "." + outFormat);
                         if (settings.Overwrite || !File.Exists(exportPath))
                         {
-                            presentation.Slides[i].Export(exportPath, outFormat.ToUpper());
+                            // As above, the slide goes through a PNG so that the effects apply
+                            // and Magick writes any target format.
+                            string tempPng = Path.Combine(Path.GetTempPath(), $"slide_{Guid.NewGuid():N}.png");
+                            presentation.Slides[i].Export(tempPng, "PNG");
+                            using (var slide = new MagickImageCollection(tempPng))
+                            {
+                                ApplyEffects(slide[0], settings, outFormat);
+                                WriteCollection(slide, exportPath, outFormat, settings);
+                            }
+                            try { File.Delete(tempPng); } catch { }
                             // The first slide written sets the result.
                             if (returnedPath == "") returnedPath = exportPath;
                         }
