@@ -373,9 +373,6 @@ namespace GconApp
             Directory.CreateDirectory(tempDir);
             string returnedPath = "";
 
-            bool isPdfOrSvg = string.Equals(outFormat, "pdf", StringComparison.OrdinalIgnoreCase) ||
-                              string.Equals(outFormat, "svg", StringComparison.OrdinalIgnoreCase);
-
             try
             {
                 var psi = new System.Diagnostics.ProcessStartInfo
@@ -391,9 +388,9 @@ namespace GconApp
                 {
                     if (p != null)
                     {
-                        // Waits at most 60 seconds; a conversion that takes longer is caught by
-                        // the file check below.
-                        p.WaitForExit(60000);
+                        // Waits at most 60 seconds; a conversion that takes longer is stopped and
+                        // caught by the file check below.
+                        if (!p.WaitForExit(60000)) { try { p.Kill(); } catch { } }
                     }
                 }
 
@@ -405,7 +402,8 @@ namespace GconApp
                     throw new Exception("LibreOffice による一時 PDF の作成に失敗しました。");
                 }
 
-                if (isPdfOrSvg && settings.ColorMode == "フルカラー")
+                // Only a full colour PDF is the temp PDF itself; SVG goes through the pages below.
+                if (string.Equals(outFormat, "pdf", StringComparison.OrdinalIgnoreCase) && settings.ColorMode == "フルカラー")
                 {
                     string newExt = "." + outFormat.ToLower();
                     string exportFile = GetOutputPath(sourcePath, newExt, settings);
