@@ -479,7 +479,7 @@ namespace GconApp
                     int width = (int)(size.Width * targetDpi / 72.0);
                     int height = (int)(size.Height * targetDpi / 72.0);
 
-                    using (var pdfImage = doc.Render(i, width, height, (float)targetDpi, (float)targetDpi, PdfiumViewer.PdfRenderFlags.Annotations))
+                    using (var pdfImage = doc.Render(i, width, height, targetDpi, targetDpi, PdfiumViewer.PdfRenderFlags.Annotations))
                     {
                         using (var pngStream = new MemoryStream())
                         {
