@@ -421,7 +421,6 @@ namespace GconApp
                 {
                     ReadWithPdfium(pdfPath, collection, settings, outFormat);
 
-                    string baseN = Path.GetFileNameWithoutExtension(sourcePath);
                     string exportDir = Path.GetDirectoryName(GetOutputPath(sourcePath, "." + outFormat, settings)) ?? ".";
 
                     if (string.Equals(outFormat, "pdf", StringComparison.OrdinalIgnoreCase))
@@ -440,7 +439,7 @@ namespace GconApp
                             // Page numbers in file names are 1-based and two digits, so index 0
                             // gives _01.
                             string frameSuffix = collection.Count > 1 ? $"_{i + 1:D2}" : "";
-                            string exportPath = Path.Combine(exportDir, baseN + frameSuffix + "." + outFormat);
+                            string exportPath = Path.Combine(exportDir, baseName + frameSuffix + "." + outFormat);
                             if (settings.Overwrite || !File.Exists(exportPath))
                             {
                                 collection[i].Write(exportPath);
