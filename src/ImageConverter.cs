@@ -238,8 +238,6 @@ namespace GconApp
                                     File.Copy(tempPdfPath, exportFile, true);
                                 }
 
-                                returnedPath = exportFile;
-
                                 return exportFile;
                             }
                         }
