@@ -89,8 +89,7 @@ namespace GconApp
         {
           // A root element that does not fit this type throws and falls to the catch below, which
           // returns the same "png" defaults as a missing file.
-          var obj = xs.Deserialize(sr) as AppSettings;
-          return obj ?? new AppSettings();
+          return xs.Deserialize(sr) as AppSettings ?? new AppSettings();
         }
       }
       catch
